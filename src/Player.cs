@@ -1,0 +1,6 @@
+using UnityEngine;
+using UnityStandardAssets.Characters.FirstPerson;
+
+public class Player : MonoBehaviour {
+
+}
