@@ -48,8 +48,7 @@ public class ButtonManager : MonoBehaviour {
         GeneralFunctions.resetData();
         Destroy(theexhibition2delete);
 
-        Synthesis.GetData.getCollection load = new Synthesis.GetData.getCollection();
-        load.clearFloorStatus();
+        collection.clearFloorStatus();
 
     }
 

@@ -41,11 +41,13 @@ public class OBJ_Man2 : MonoBehaviour
             if (GeneralFunctions.startDynamicSystems)
             {
                 clickedObject = true;
+                if (target != null) AddHighlight();
             }
         }
 
         if (Input.GetMouseButtonUp(0))
         {
+            if (clickedObject && target != null) RemoveHighlight();
             clickedObject = false;
         }
     }

@@ -146,7 +146,7 @@ public class UIManager : MonoBehaviour
     }
     public void pasteDescData()
     {
-        desc.text = @"b";
+        desc.text = GUIUtility.systemCopyBuffer;
     }
 
     public void buttonCollorsManager(GameObject btnName)

@@ -113,12 +113,11 @@ public class UpdateObjectData : MonoBehaviour
                 {
                     target = null;
                     wallClicked = paintingClicked = _3DobjectClicked = false;
-                    // Only the painting fields are emptied here. The 3D fields keep their text.
                     paintingLink.text = string.Empty;
                     paintingDesc.text = string.Empty;
 
-                    paintingLink.text = string.Empty;
-                    paintingDesc.text = string.Empty;
+                    _3DLink.text = string.Empty;
+                    _3DDesc.text = string.Empty;
                 }
             }
         }

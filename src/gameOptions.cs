@@ -26,8 +26,9 @@ public class gameOptions : MonoBehaviour {
 
 
 	public void getWeather(Slider s){
-		
-
+		int c = (int)System.Math.Ceiling (s.value);
+		for (int i = 0; i < theWeather.Length; i++)
+			theWeather [i].SetActive (i == c);
 	}
 
 

@@ -231,6 +231,7 @@ public class loadExternalObj : MonoBehaviour
 
     void save3DObject(string name, string link, string desc)
     {
+        GameObject target = GameObject.Find(name); // the new model, not the wall that was clicked
 
         string thescale = target.transform.localScale.ToString();
         thescale = thescale.Replace("(", string.Empty);

@@ -302,6 +302,7 @@ namespace Synthesis.GetData
                 // Parenting comes after the pose is set. The Transform.parent setter keeps the
                 // world pose, so the local values above act as world values.
                 theObject.transform.parent = exhiibitionIDis.transform;
+                enableFloorSign(theObject.transform.position.y);
 
                 //save the loaded objects to the internal array
                 GeneralFunctions.objects[i, 0] = theLine[0];
@@ -388,8 +389,9 @@ namespace Synthesis.GetData
 
         public void clearFloorStatus()
         {
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < floorNumber.Length; i++)
             {
+                floorNumber[i].SetActive(false);
             }
         }
     }
