@@ -218,7 +218,7 @@ namespace UnityEngine
 	{
 		public Vector2 sizeDelta;
 		public Rect rect => new Rect(0, 0, sizeDelta.x, sizeDelta.y);
-		internal override string Describe() => $"RectTransform size {sizeDelta.x}x{sizeDelta.y}";
+		internal override string Describe() => sizeDelta.x == 0 && sizeDelta.y == 0 ? null : $"RectTransform size {sizeDelta.x}x{sizeDelta.y}";
 	}
 
 	public class YieldInstruction { }
