@@ -17,6 +17,7 @@ namespace UnityEngine
 		public static void Run(TextReader input)
 		{
 			string line;
+			Engine.QuitRequested = false;
 			while (!Engine.QuitRequested && (line = input.ReadLine()) != null)
 			{
 				try { Execute(line.Trim()); }
@@ -73,7 +74,6 @@ namespace UnityEngine
 				case "press":
 					Engine.pointerOverUI = Input.buttonDown = true; Frames(1);
 					Invoke(w, Rest(3), false);
-					Engine.pointerOverUI = Input.buttonUp = true; Frames(1);
 					break;
 				case "send": Invoke(w, Rest(3), true); break;
 				case "clipboard": GUIUtility.systemCopyBuffer = Rest(1); break;
