@@ -153,6 +153,9 @@ static class Scene
 		Image refresh = Control<Image>("RefreshButton", canvas);
 
 		// Managers: the objects whose methods the UI's buttons call.
+		// Script order: the selection's scripts update before the tools that add objects under the pointer.
+		GameObject game = new GameObject("GameManager", typeof(Pause_Game), typeof(Pause_Camera), typeof(TabNavigation),
+			typeof(MouseCursorManager), typeof(UpdateObjectData), typeof(UpdateObjectDataNew));
 		GameObject manager = new GameObject("ObjectManager", typeof(OBJ_Man1), typeof(OBJ_Man2));
 		OBJ_Man1 man1 = manager.GetComponent<OBJ_Man1>();
 		man1.camx = camera.GetComponent<Camera>();
@@ -244,8 +247,6 @@ static class Scene
 		ui.manageButtons = manageButtons;
 		ui.buttonCollors = new[] { new Color(1, 0.6f, 0), Color.white };
 
-		GameObject game = new GameObject("GameManager", typeof(Pause_Game), typeof(Pause_Camera), typeof(TabNavigation),
-			typeof(MouseCursorManager), typeof(UpdateObjectData), typeof(UpdateObjectDataNew));
 		Pause_Game pause = game.GetComponent<Pause_Game>();
 		pause.pauseSign = pauseSign;
 		pause.objectManager = objectManagerPanel;
