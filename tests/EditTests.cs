@@ -129,15 +129,19 @@ public class EditTests
 	{
 		string create = LoadedC1 + "press ModelLoader create3DObjectNow true\ntype ObjUrlField http://{service}models/{0}\ntype ObjDescField Cube\n"
 			+ "hold LeftControl\nclick wallC_5\nrelease LeftControl\nframe 2\n";
-		string output = Play(create.Replace("{0}", "cube.obj") + "press ModelLoader Move3DObjects\nmouse 3D0Obj_0\ndown\ndrag 0 5 10\nup\n");
+		Play(create.Replace("{0}", "cube.obj"));
 		Transform model = GameObject.Find("3D0Obj_0").transform;
 		Assert.Equal("c1", model.parent.name);
 		Assert.Equal(8, model.GetComponent<MeshFilter>().mesh.vertices.Length);
 		Assert.Equal(new[] { "3D0Obj_0", "c1", $"http://{Service}models/cube.obj", "3DObject", "null", "null",
 			Xyz(model.localPosition), "1.0, 1.0, 1.0", "Cube", "0.0, 10.0, 0.0", "ok" }, Row(0));
-		Assert.InRange(model.localPosition.y, 7.4f, 7.6f);
+		float y = model.localPosition.y;
 
-		output = Play(create.Replace("{0}", "none.obj"));
+		Play(create.Replace("{0}", "cube.obj") + "press ModelLoader Move3DObjects\nmouse 3D0Obj_0\ndown\ndrag 0 5 10\nup\n");
+		Assert.Equal(y + 5, GameObject.Find("3D0Obj_0").transform.localPosition.y, 3);
+
+		string output = Play(create.Replace("{0}", "none.obj"));
+
 		Assert.Contains("error: 404 Not Found", output);
 		Assert.Null(GameObject.Find("3D0Obj_0").GetComponent<MeshFilter>().mesh);
 	}

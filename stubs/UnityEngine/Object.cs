@@ -166,6 +166,8 @@ namespace UnityEngine
 			get => parentTransform;
 			set
 			{
+				for (Transform t = value; t != null; t = t.parentTransform)
+					if (t == this) { Engine.Log.WriteLine("Can't parent " + name + " to itself or to its own child"); return; }
 				Vector3 p = position, s = lossyScale;
 				Quaternion r = rotation;
 				parentTransform?.children.Remove(this);
