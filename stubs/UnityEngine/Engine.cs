@@ -40,7 +40,7 @@ namespace UnityEngine
 			foreach (GameObject g in objects.Where(g => g.transform.parent == null).ToList()) AwakeTree(g);
 		}
 
-		public static IEnumerable<GameObject> Roots => objects.Where(g => g.transform.parent == null);
+		internal static IEnumerable<GameObject> Roots => objects.Where(g => g.transform.parent == null);
 
 		public static void Frame()
 		{
@@ -202,7 +202,7 @@ namespace UnityEngine
 		static void CheckTriggers()
 		{
 			var bodies = objects.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<Rigidbody>()).Where(r => r != null).ToList();
-			var triggers = objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Collider>()).Where(c => c.isTrigger && c.enabled).ToList();
+			var triggers = objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Collider>()).Where(c => c.isTrigger).ToList();
 			foreach (Rigidbody body in bodies)
 				foreach (Collider trigger in triggers.Where(t => t.gameObject != body.gameObject))
 				{

@@ -14,7 +14,7 @@ namespace UnityEngine
 		{
 			hitInfo = new RaycastHit();
 			Vector3 d = direction.normalized;
-			foreach (Collider c in Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Collider>()).Where(c => c.enabled))
+			foreach (Collider c in Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Collider>()))
 			{
 				float t = c.Entry(origin, d);
 				if (t >= 0 && (hitInfo.collider == null || t < hitInfo.distance))
@@ -27,7 +27,6 @@ namespace UnityEngine
 	// A box of size one in its object's space.
 	public class Collider : Component
 	{
-		public bool enabled = true;
 		public bool isTrigger;
 
 		internal bool Contains(Vector3 p)
@@ -58,7 +57,7 @@ namespace UnityEngine
 			return near <= far && near >= 0 ? near : -1;
 		}
 
-		internal override string Describe() => "Collider" + (isTrigger ? " (trigger)" : "") + (enabled ? "" : " (disabled)");
+		internal override string Describe() => "Collider" + (isTrigger ? " (trigger)" : "");
 	}
 
 	public class Rigidbody : Component
@@ -101,7 +100,6 @@ namespace UnityEngine
 
 	public class Renderer : Component
 	{
-		public bool enabled = true;
 		public Material material = new Material();
 		internal override string Describe() => $"Renderer color {material.color}" + (material.mainTexture == null ? "" : $" texture {material.mainTexture.Describe()}");
 	}

@@ -9,7 +9,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-	public enum KeyCode { None, Tab, Escape, Return, Space, A, C, D, O, P, S, W, X, Z, F1, LeftShift, LeftControl, LeftAlt }
+	public enum KeyCode { None, Tab, Escape, A, C, D, O, P, S, W, X, Z, F1, LeftShift, LeftControl, LeftAlt }
 
 	public static class Input
 	{
@@ -40,8 +40,8 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static readonly float deltaTime = 0.02f;
-		public static float time { get; internal set; }
-		public static int frameCount { get; internal set; }
+		internal static float time;
+		internal static int frameCount;
 		public static float timeScale = 1f;
 	}
 
@@ -69,8 +69,8 @@ namespace UnityEngine
 		}
 	}
 
-	public enum CursorMode { Auto, ForceSoftware }
-	public enum CursorLockMode { None, Locked, Confined }
+	public enum CursorMode { Auto }
+	public enum CursorLockMode { None, Locked }
 
 	public static class Cursor
 	{
@@ -154,7 +154,6 @@ namespace UnityEngine
 		}
 
 		internal void Wait() => task.Wait();
-		public bool isDone => task.IsCompleted;
 		public string error { get { Wait(); return failure; } }
 		public string text { get { Wait(); return Encoding.UTF8.GetString(bytes); } }
 

@@ -46,9 +46,8 @@ namespace UnityEngine.UI
 	public class Slider : Selectable
 	{
 		float current;
-		public float minValue;
 		public float maxValue = 1;
-		public float value { get => current; set => current = Mathf.Clamp(value, minValue, maxValue); }
+		public float value { get => current; set => current = Mathf.Clamp(value, 0, maxValue); }
 		internal override string Describe() => $"Slider {value}/{maxValue}";
 	}
 
