@@ -9,9 +9,8 @@ public class EditTests
 	[Fact]
 	public void EditingMyExhibitionFillsTheManagersTable()
 	{
-		string output = Play(EditingC1);
 		Assert.Contains("Text \"Ancient Greece\"", Play("frame\npress Collection loadMyExhibitionsForEditiong\nframe\ntree ExhibitionsPanel\n"));
-		output = Play(EditingC1);
+		string output = Play(EditingC1);
 		Assert.Contains("5) -wallC_5-  -wallC_5-,  -null-,  -WallC-", output);
 		Assert.Equal("wallC_5", GeneralFunctions.objects[5, 0]);
 		Assert.Equal("c1", GeneralFunctions.exhibitionOldId);
