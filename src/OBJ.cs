@@ -46,11 +46,13 @@ public class OBJ : MonoBehaviour
             }
             else if (parts[0] == "f")
             {
+                // "a/b/c" -> the 0-based index of vertex a
+                int vertex(string corner) { return int.Parse(corner.Split('/')[0]) - 1; }
                 for (int i = 2; i + 1 < parts.Length; i++)
                 {
-                    triangles.Add(int.Parse(parts[1].Split('/')[0]) - 1);
-                    triangles.Add(int.Parse(parts[i].Split('/')[0]) - 1);
-                    triangles.Add(int.Parse(parts[i + 1].Split('/')[0]) - 1);
+                    triangles.Add(vertex(parts[1]));
+                    triangles.Add(vertex(parts[i]));
+                    triangles.Add(vertex(parts[i + 1]));
                 }
             }
         }

@@ -37,7 +37,7 @@ namespace UnityEngine
 			loading = true;
 			SceneBuilder();
 			loading = false;
-			foreach (GameObject g in objects.Where(g => g.transform.parent == null).ToList()) AwakeTree(g);
+			foreach (GameObject g in Roots.ToList()) AwakeTree(g);
 		}
 
 		internal static IEnumerable<GameObject> Roots => objects.Where(g => g.transform.parent == null);
@@ -72,11 +72,18 @@ namespace UnityEngine
 
 		static bool Runs(MonoBehaviour b) => !b.destroyed && b.enabled && b.gameObject.activeInHierarchy;
 
-		internal static MethodInfo FindMethod(Type t, string name, int parameters) =>
-			t.GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance)
-				.FirstOrDefault(m => m.Name == name && m.GetParameters().Length == parameters);
+		static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
 
-		static void Send(MonoBehaviour b, string message, params object[] args)
+		// Looked up once per type, name and parameter count: Start and Update are asked for every frame.
+		internal static MethodInfo FindMethod(Type t, string name, int parameters)
+		{
+			if (!methods.TryGetValue((t, name, parameters), out MethodInfo m))
+				methods[(t, name, parameters)] = m = t.GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance)
+					.FirstOrDefault(x => x.Name == name && x.GetParameters().Length == parameters);
+			return m;
+		}
+
+		internal static void Send(MonoBehaviour b, string message, params object[] args)
 		{
 			MethodInfo m = FindMethod(b.GetType(), message, args.Length);
 			if (m != null) Call(b, m, args);
@@ -149,8 +156,8 @@ namespace UnityEngine
 			GameObject copy = CloneTree(source, null, map);
 			foreach (var pair in map.Where(p => p.Key is Component && !(p.Key is Transform)))
 				for (Type t = pair.Key.GetType(); t != typeof(Component); t = t.BaseType)
-					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-						if (!(t == typeof(MonoBehaviour)))
+					if (t != typeof(MonoBehaviour)) // its fields are the engine's own (awoken, started)
+						foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 							f.SetValue(pair.Value, Remap(f.GetValue(pair.Key), map));
 			AwakeTree(copy);
 			return (T)map[original];
@@ -210,10 +217,8 @@ namespace UnityEngine
 					if (now == inside.Contains((body, trigger))) continue;
 					if (now) inside.Add((body, trigger)); else inside.Remove((body, trigger));
 					string message = now ? "OnTriggerEnter" : "OnTriggerExit";
-					foreach (MonoBehaviour b in trigger.gameObject.components.OfType<MonoBehaviour>().ToList())
-						Send(b, message, body.GetComponent<Collider>());
-					foreach (MonoBehaviour b in body.gameObject.components.OfType<MonoBehaviour>().ToList())
-						Send(b, message, trigger);
+					trigger.gameObject.SendMessage(message, body.GetComponent<Collider>());
+					body.gameObject.SendMessage(message, trigger);
 				}
 		}
 	}

@@ -95,11 +95,7 @@ namespace UnityEngine
 		public void SendMessage(string methodName, object value = null)
 		{
 			object[] args = value == null ? new object[0] : new[] { value };
-			foreach (MonoBehaviour b in components.OfType<MonoBehaviour>().ToList())
-			{
-				MethodInfo m = Engine.FindMethod(b.GetType(), methodName, args.Length);
-				if (m != null) Engine.Call(b, m, args);
-			}
+			foreach (MonoBehaviour b in components.OfType<MonoBehaviour>().ToList()) Engine.Send(b, methodName, args);
 		}
 
 		// Unity leaves the order open; the newest object of that name is found first here.

@@ -109,8 +109,7 @@ namespace UnityEngine
 		static void Invoke(string[] w, string arg, bool sendMessage)
 		{
 			int count = w.Length > 3 ? 1 : 0;
-			MethodInfo Method(Component c) => c.GetType().GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance)
-				.FirstOrDefault(m => m.Name == w[2] && m.GetParameters().Length == count);
+			MethodInfo Method(Component c) => Engine.FindMethod(c.GetType(), w[2], count);
 			GameObject g = Find(w[1], o => o.components.Any(c => Method(c) != null));
 			Component target = g?.components.FirstOrDefault(c => Method(c) != null);
 			if (target == null) { if (g != null) Engine.Log.WriteLine("? " + w[1] + " has no " + w[2]); return; }
