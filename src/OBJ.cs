@@ -46,8 +46,6 @@ public class OBJ : MonoBehaviour
             }
             else if (parts[0] == "f")
             {
-                // "a/b/c" -> the 0-based index of vertex a
-                int vertex(string corner) { return int.Parse(corner.Split('/')[0]) - 1; }
                 for (int i = 2; i + 1 < parts.Length; i++)
                 {
                     triangles.Add(vertex(parts[1]));
@@ -61,5 +59,11 @@ public class OBJ : MonoBehaviour
         mesh.vertices = vertices.ToArray();
         mesh.triangles = triangles.ToArray();
         return mesh;
+    }
+
+    // "a/b/c" -> the 0-based index of vertex a
+    int vertex(string corner)
+    {
+        return int.Parse(corner.Split('/')[0]) - 1;
     }
 }
