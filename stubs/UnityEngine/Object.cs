@@ -12,7 +12,12 @@ namespace UnityEngine
 		string objectName = string.Empty;
 		internal bool destroyed;
 
-		public virtual string name { get => objectName; set => objectName = value; }
+		// As in Unity, a destroyed object's name can't be read.
+		public virtual string name
+		{
+			get => destroyed ? throw new MissingReferenceException("The object of type '" + GetType().Name + "' has been destroyed but you are still trying to access it.") : objectName;
+			set => objectName = value;
+		}
 
 		static bool Alive(Object o) => !(o is null) && !o.destroyed;
 		public static bool operator ==(Object a, Object b) =>
@@ -142,6 +147,8 @@ namespace UnityEngine
 		public void StopCoroutine(string methodName) =>
 			Engine.coroutines.RemoveAll(c => c.owner == this && c.methodName == methodName);
 
+		public void StopAllCoroutines() => Engine.coroutines.RemoveAll(c => c.owner == this);
+
 		public void InvokeRepeating(string methodName, float time, float repeatRate) =>
 			Engine.invokes.Add(new Engine.Repeat { owner = this, method = Engine.FindMethod(GetType(), methodName, 0), next = Time.time + time, rate = repeatRate });
 	}
@@ -214,6 +221,11 @@ namespace UnityEngine
 		public Vector2 sizeDelta;
 		public Rect rect => new Rect(0, 0, sizeDelta.x, sizeDelta.y);
 		internal override string Describe() => sizeDelta.x == 0 && sizeDelta.y == 0 ? null : $"RectTransform size {sizeDelta.x}x{sizeDelta.y}";
+	}
+
+	public class MissingReferenceException : Exception
+	{
+		public MissingReferenceException(string message) : base(message) { }
 	}
 
 	public class YieldInstruction { }

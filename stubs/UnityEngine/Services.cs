@@ -157,7 +157,8 @@ namespace UnityEngine
 		public string error { get { Wait(); return failure; } }
 		public string text { get { Wait(); return Encoding.UTF8.GetString(bytes); } }
 
-		// The downloaded image; its size is read from a PNG header, else 8 x 8 as Unity gives for what it can't read.
+		// The downloaded image, named by the file at the end of its (unescaped) URL; its size is read from a PNG
+		// header, else 8 x 8 as Unity gives for what it can't read.
 		public Texture2D texture
 		{
 			get
@@ -165,7 +166,8 @@ namespace UnityEngine
 				Wait();
 				bool png = bytes.Length > 24 && bytes[1] == 'P' && bytes[2] == 'N' && bytes[3] == 'G';
 				int Int(int at) => bytes[at] << 24 | bytes[at + 1] << 16 | bytes[at + 2] << 8 | bytes[at + 3];
-				return new Texture2D(png ? Int(16) : 8, png ? Int(20) : 8) { name = url.Substring(url.LastIndexOf('/') + 1) };
+				string file = Uri.UnescapeDataString(url);
+				return new Texture2D(png ? Int(16) : 8, png ? Int(20) : 8) { name = file.Substring(file.LastIndexOf('/') + 1) };
 			}
 		}
 	}
