@@ -32,6 +32,8 @@ public class OBJ_Man2 : MonoBehaviour
         {
             RaycastHit initHit;
             target = GetClickedObject(out initHit);
+            // An object with a collider but no renderer (a trigger, the terrain) has no colour to highlight.
+            if (target != null && target.GetComponent<Renderer>() == null) target = null;
             if (target != null)
             {
                 // Stores the colour before any highlight so RemoveHighlight can put it back.

@@ -29,7 +29,7 @@ public class Pause_Game : MonoBehaviour {
 		CheckForInput ();
 		CheckifCursorShouldBeLocked ();
 
-		if (Input.GetKeyDown (KeyCode.Escape) || (Input.GetKeyDown (KeyCode.LeftAlt) && Input.GetKeyDown (KeyCode.P) ) ) {			
+		if (Input.GetKeyDown (KeyCode.Escape) || (Input.GetKey (KeyCode.LeftAlt) && Input.GetKeyDown (KeyCode.P) ) ) {			
 			if (paused == false) {
 				if (GeneralFunctions.newExhibition) {
 					

@@ -34,8 +34,6 @@ public class getThisImage : MonoBehaviour
 
         theLink.text = GeneralFunctions.searchedItemsData[itemID, 1];
         theDecr.text = GeneralFunctions.searchedItemsData[itemID, 0];
-
-        theimage.color = originalColor;
     }
 
     public void setDefaultImageColor()
