@@ -47,7 +47,7 @@ public class CreatePainting : MonoBehaviour {
 
 	string xyz (Vector3 v)
 	{
-		return v.ToString ().Replace ("(", string.Empty).Replace (")", string.Empty);
+		return GeneralFunctions.vectorToString (v).Replace ("(", string.Empty).Replace (")", string.Empty);
 	}
 
 	void savePainting (GameObject painting)

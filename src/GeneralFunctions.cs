@@ -37,6 +37,12 @@ public static class GeneralFunctions {
 	public static string domainName="exhibitions.example/";
 
 
+	// "(x, y, z)" as Vector3.ToString gives it, but with every digit of the floats and a dot for the decimals
+	// in every culture, as the exhibition rows are read back
+	public static string vectorToString(Vector3 v){
+		return string.Format(System.Globalization.CultureInfo.InvariantCulture, "({0}, {1}, {2})", v.x, v.y, v.z);
+	}
+
 	public static void resetData(){
 		objects = new string[MAXOBJECTS, 12];
 		searchedItemsData = new string[10000, 2];

@@ -60,27 +60,27 @@ public class ManageStaticObject : MonoBehaviour {
 			if (scale) {
 				if (Input.GetKey(KeyCode.LeftShift)){
 					if (Input.GetKey (KeyCode.X)) {
-						target.transform.localScale -= new Vector3(target.transform.localScale.x*98,0f,0f);
+						target.transform.localScale -= new Vector3(target.transform.localScale.x*0.01f,0f,0f);
 					} else if (Input.GetKey (KeyCode.C)) {
-						target.transform.localScale -= new Vector3(0f,target.transform.localScale.y*98,0f);
+						target.transform.localScale -= new Vector3(0f,target.transform.localScale.y*0.01f,0f);
 					} else if (Input.GetKey (KeyCode.Z)) {
-						target.transform.localScale -= new Vector3(0f,0f,target.transform.localScale.z*98);
+						target.transform.localScale -= new Vector3(0f,0f,target.transform.localScale.z*0.01f);
 					} else {
-						target.transform.localScale -= new Vector3(target.transform.localScale.x*98,0f,0f);
-						target.transform.localScale -= new Vector3(0f,target.transform.localScale.y*98,0f);
-						target.transform.localScale -= new Vector3(0f,0f,target.transform.localScale.z*98);
+						target.transform.localScale -= new Vector3(target.transform.localScale.x*0.01f,0f,0f);
+						target.transform.localScale -= new Vector3(0f,target.transform.localScale.y*0.01f,0f);
+						target.transform.localScale -= new Vector3(0f,0f,target.transform.localScale.z*0.01f);
 					}
 				}
 				else if (Input.GetKey (KeyCode.X)) {
-					target.transform.localScale += new Vector3(target.transform.localScale.x*98,0f,0f);
+					target.transform.localScale += new Vector3(target.transform.localScale.x*0.01f,0f,0f);
 				} else if (Input.GetKey (KeyCode.C)) {
-						target.transform.localScale += new Vector3(0f,target.transform.localScale.y*98,0f);
+						target.transform.localScale += new Vector3(0f,target.transform.localScale.y*0.01f,0f);
 				} else if (Input.GetKey (KeyCode.Z)) {
-					target.transform.localScale += new Vector3(0f,0f,target.transform.localScale.z*98);
+					target.transform.localScale += new Vector3(0f,0f,target.transform.localScale.z*0.01f);
 				} else {
-					target.transform.localScale += new Vector3(target.transform.localScale.x*98,0f,0f);
-					target.transform.localScale += new Vector3(0f,target.transform.localScale.y*98,0f);
-					target.transform.localScale += new Vector3(0f,0f,target.transform.localScale.z*98);
+					target.transform.localScale += new Vector3(target.transform.localScale.x*0.01f,0f,0f);
+					target.transform.localScale += new Vector3(0f,target.transform.localScale.y*0.01f,0f);
+					target.transform.localScale += new Vector3(0f,0f,target.transform.localScale.z*0.01f);
 				}
 			}
 
@@ -152,13 +152,13 @@ public class ManageStaticObject : MonoBehaviour {
 		GameObject exhibitionParent = GameObject.Find(GeneralFunctions.exhibitionLoaded);
 		target.transform.parent = exhibitionParent.transform;
 
-		string size = target.transform.localScale.ToString();
+		string size = GeneralFunctions.vectorToString(target.transform.localScale);
 		size = size.Replace("(", string.Empty);
 		size = size.Replace(")", string.Empty);
-		string rotation = target.transform.eulerAngles.ToString();
+		string rotation = GeneralFunctions.vectorToString(target.transform.eulerAngles);
 		rotation = rotation.Replace("(", string.Empty);
 		rotation = rotation.Replace(")", string.Empty);
-		string position= target.transform.localPosition.ToString();
+		string position= GeneralFunctions.vectorToString(target.transform.localPosition);
 		position = position.Replace("(", string.Empty);
 		position = position.Replace(")", string.Empty);
 

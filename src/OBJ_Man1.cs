@@ -105,6 +105,7 @@ public class OBJ_Man1 : MonoBehaviour
             {
                 setDeletedObject(target.name);
                 Destroy(target);
+                _mouseState = false;
             }
 
         }
@@ -144,7 +145,7 @@ public class OBJ_Man1 : MonoBehaviour
 
     public void printPaintingsData()
     {
-        for (int i = 0; GeneralFunctions.objects[i, 0] != null; i++)
+        for (int i = 0; i < GeneralFunctions.MAXOBJECTS && GeneralFunctions.objects[i, 0] != null; i++)
         {
             print(i + ") -" + GeneralFunctions.objects[i, 0] + "-  -" + GeneralFunctions.objects[i, 1] + "-,  -" + GeneralFunctions.objects[i, 2] + "-,  -" + GeneralFunctions.objects[i, 3] + "-,  -" + GeneralFunctions.objects[i, 4] + "-,  -" + GeneralFunctions.objects[i, 5] + "-,  -" + GeneralFunctions.objects[i, 6] + "-,  -" + GeneralFunctions.objects[i, 7] + "-,  -" + GeneralFunctions.objects[i, 8] + "-,  -" + GeneralFunctions.objects[i, 9] + "-,  -" + GeneralFunctions.objects[i, 10] + "-\n");
         }

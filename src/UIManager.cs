@@ -95,7 +95,8 @@ public class UIManager : MonoBehaviour
         Transform[] objsList = oldExObj.GetComponentsInChildren<Transform>();
         foreach (Transform child in objsList)
         {
-            child.parent = newExObj.transform;
+            if (child.parent == oldExObj.transform)
+                child.parent = newExObj.transform;
         }
         Destroy(oldExObj);
     }
@@ -137,7 +138,7 @@ public class UIManager : MonoBehaviour
         link.text = @"http://" 
             + GeneralFunctions.domainName 
             + "services/proxy.php?url=" 
-            + GUIUtility.systemCopyBuffer;
+            + System.Uri.EscapeDataString(GUIUtility.systemCopyBuffer);
     }
 
     public void clearDescData()

@@ -192,27 +192,32 @@ public class UpdateObjectData : MonoBehaviour
 
     void _3DDataLoad2UI(int a)
     {
-        // When the link column is null, both 3D fields keep their current text.
+        // When the link column is null, both 3D fields are emptied, so that the previous object's
+        // text is not written to this object's row.
         if (GeneralFunctions.objects[a, 2] != null)
         {
             _3DLink.text = GeneralFunctions.objects[a, 2];
             _3DDesc.text = GeneralFunctions.objects[a, 8];
         }
+        else
+        {
+            _3DLink.text = _3DDesc.text = string.Empty;
+        }
     }
 
     void updateData(int theID, GameObject aTarget)
     {
-        // ToString gives "(x, y, z)". With the brackets removed, the stored value is "x, y, z".
-        string newScale = aTarget.transform.localScale.ToString();
+        // vectorToString gives "(x, y, z)". With the brackets removed, the stored value is "x, y, z".
+        string newScale = GeneralFunctions.vectorToString(aTarget.transform.localScale);
         newScale = newScale.Replace("(", string.Empty);
         newScale = newScale.Replace(")", string.Empty);
 
         // Rotation is stored in world space, while position and scale are stored in local space.
-        string newRotation = aTarget.transform.eulerAngles.ToString();
+        string newRotation = GeneralFunctions.vectorToString(aTarget.transform.eulerAngles);
         newRotation = newRotation.Replace("(", string.Empty);
         newRotation = newRotation.Replace(")", string.Empty);
 
-        string newPosition = aTarget.transform.localPosition.ToString();
+        string newPosition = GeneralFunctions.vectorToString(aTarget.transform.localPosition);
         newPosition = newPosition.Replace("(", string.Empty);
         newPosition = newPosition.Replace(")", string.Empty);
 

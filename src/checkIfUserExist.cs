@@ -123,7 +123,8 @@ public class checkIfUserExist: MonoBehaviour
 		string msg = String.Format(fmt, fullUrl);
 		theLink.text = msg;
 		
-		
+		// the page's user replaces the one that Start checks, whose answer may still be on its way
+		StopAllCoroutines();
 		StartCoroutine(check4NameInServer(getUsernameFromUrl(msg)));
 	}
 

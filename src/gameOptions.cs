@@ -10,7 +10,7 @@ public class gameOptions : MonoBehaviour {
 	private void Update()
 	{
 		
-		if (Input.GetKey (KeyCode.LeftControl) && Input.GetKey (KeyCode.O)) {
+		if (Input.GetKey (KeyCode.LeftControl) && Input.GetKeyDown (KeyCode.O)) {
 			weatherOptionMenu.SetActive (!weatherOptionMenu.activeSelf);
 		}
 

@@ -176,7 +176,7 @@ public class getImagesFromWWW : MonoBehaviour {
     {
 
         float y = 0;
-        url = "http://" + GeneralFunctions.domainName + "services/proxy.php?url=" + url;
+        url = "http://" + GeneralFunctions.domainName + "services/proxy.php?url=" + System.Uri.EscapeDataString(url);
         WWW www = new WWW(url);
 
         yield return www;
@@ -187,8 +187,8 @@ public class getImagesFromWWW : MonoBehaviour {
             a.texture = www.texture;
 
 
-            // Rows are 130 apart, but the content height uses 110 per row with the count before it
-            // is incremented. The third image (count 2) sets the height to 220.
+            // Rows are 130 apart, and the content height covers every row placed so far: the third
+            // image (count 2) sets the height to 390.
             y = (countLoadedImages) * -130;
             c.transform.parent = parent.transform; //the parent is the scroll rectangle panel
             c.transform.localPosition = new Vector3(0, y, 0); //set the position to element
@@ -196,7 +196,7 @@ public class getImagesFromWWW : MonoBehaviour {
             c.name = "painting_" + countLoadedImages;
             c.SetActive(true);
 
-            imagesRecTransform.sizeDelta = new Vector2(imagesRecTransform.rect.width, countLoadedImages * (110));
+            imagesRecTransform.sizeDelta = new Vector2(imagesRecTransform.rect.width, (countLoadedImages + 1) * (130));
 
             //save searched item
             GeneralFunctions.searchedItemsData[countLoadedImages, 0] = itemDesc;

@@ -101,25 +101,25 @@ public class loadExternalObj : MonoBehaviour
                 {
                     if (Input.GetKey("x"))
                     {
-                        target.transform.localScale -= new Vector3(target.transform.localScale.x * 98, 0f, 0f);
+                        target.transform.localScale -= new Vector3(target.transform.localScale.x * 0.01f, 0f, 0f);
 
                     }
                     else if (Input.GetKey("c"))
                     {
-                        target.transform.localScale -= new Vector3(0f, target.transform.localScale.y * 98, 0f);
+                        target.transform.localScale -= new Vector3(0f, target.transform.localScale.y * 0.01f, 0f);
 
                     }
                     else if (Input.GetKey("z"))
                     {
-                        target.transform.localScale -= new Vector3(0f, 0f, target.transform.localScale.z * 98);
+                        target.transform.localScale -= new Vector3(0f, 0f, target.transform.localScale.z * 0.01f);
 
                     }
                     else
                     {
 
-                        target.transform.localScale -= new Vector3(target.transform.localScale.x * 98, 0f, 0f);
-                        target.transform.localScale -= new Vector3(0f, target.transform.localScale.y * 98, 0f);
-                        target.transform.localScale -= new Vector3(0f, 0f, target.transform.localScale.z * 98);
+                        target.transform.localScale -= new Vector3(target.transform.localScale.x * 0.01f, 0f, 0f);
+                        target.transform.localScale -= new Vector3(0f, target.transform.localScale.y * 0.01f, 0f);
+                        target.transform.localScale -= new Vector3(0f, 0f, target.transform.localScale.z * 0.01f);
                     }
 
                 }
@@ -127,25 +127,25 @@ public class loadExternalObj : MonoBehaviour
                 {
                     if (Input.GetKey("x"))
                     {
-                        target.transform.localScale += new Vector3(target.transform.localScale.x * 98, 0f, 0f);
+                        target.transform.localScale += new Vector3(target.transform.localScale.x * 0.01f, 0f, 0f);
 
                     }
                     else if (Input.GetKey("c"))
                     {
-                        target.transform.localScale += new Vector3(0f, target.transform.localScale.y * 98, 0f);
+                        target.transform.localScale += new Vector3(0f, target.transform.localScale.y * 0.01f, 0f);
 
                     }
                     else if (Input.GetKey("z"))
                     {
-                        target.transform.localScale += new Vector3(0f, 0f, target.transform.localScale.z * 98);
+                        target.transform.localScale += new Vector3(0f, 0f, target.transform.localScale.z * 0.01f);
 
                     }
                     else
                     {
 
-                        target.transform.localScale += new Vector3(target.transform.localScale.x * 98, 0f, 0f);
-                        target.transform.localScale += new Vector3(0f, target.transform.localScale.y * 98, 0f);
-                        target.transform.localScale += new Vector3(0f, 0f, target.transform.localScale.z * 98);
+                        target.transform.localScale += new Vector3(target.transform.localScale.x * 0.01f, 0f, 0f);
+                        target.transform.localScale += new Vector3(0f, target.transform.localScale.y * 0.01f, 0f);
+                        target.transform.localScale += new Vector3(0f, 0f, target.transform.localScale.z * 0.01f);
 
                     }
                 }
@@ -181,6 +181,7 @@ public class loadExternalObj : MonoBehaviour
             {
                 setDeletedObject(target.name);
                 GameObject.Destroy(target);
+                _mouseState = false;
             }
 
         }
@@ -233,15 +234,15 @@ public class loadExternalObj : MonoBehaviour
     {
         GameObject target = GameObject.Find(name); // the new model, not the wall that was clicked
 
-        string thescale = target.transform.localScale.ToString();
+        string thescale = GeneralFunctions.vectorToString(target.transform.localScale);
         thescale = thescale.Replace("(", string.Empty);
         thescale = thescale.Replace(")", string.Empty);
 
-        string therotation = target.transform.eulerAngles.ToString();
+        string therotation = GeneralFunctions.vectorToString(target.transform.eulerAngles);
         therotation = therotation.Replace("(", string.Empty);
         therotation = therotation.Replace(")", string.Empty);
 
-        string thePosition = target.transform.localPosition.ToString();
+        string thePosition = GeneralFunctions.vectorToString(target.transform.localPosition);
         thePosition = thePosition.Replace("(", string.Empty);
         thePosition = thePosition.Replace(")", string.Empty);
 

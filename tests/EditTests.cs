@@ -20,12 +20,15 @@ public class EditTests
 	[Fact]
 	public void NewExhibitionTakesTheLoadedObjects()
 	{
-		Play(LoadedC1 + "type ExhNameField My Show\ntype ExhDescField A new show\npress UIManager setExhibitionData\nframe\n");
+		Play(LoadedC1 + "key Escape\npress ObjectManager NewPainting\nclick wallC_5\n"
+			+ "type ExhNameField My Show\ntype ExhDescField A new show\npress UIManager setExhibitionData\nframe\n");
 		Assert.Equal("My Show", GeneralFunctions.exhibitionName);
 		Assert.Equal("A new show", GeneralFunctions.exhibitionDesc);
 		Assert.Matches("^user1[0-9APM]+$", GeneralFunctions.exhibitionId);
 		Assert.Equal(GeneralFunctions.exhibitionId, GeneralFunctions.exhibitionLoaded);
 		Assert.Equal(GeneralFunctions.exhibitionId, GameObject.Find("wallC_5").transform.parent.name);
+		// The new painting keeps its own child.
+		Assert.Equal(1, GameObject.Find("painting0Obj_0").transform.childCount);
 		Assert.True(GeneralFunctions.newExhibition);
 	}
 
@@ -54,6 +57,7 @@ public class EditTests
 	{
 		string search = "frame\ntype SearchField {0}\npress ImageSearch {1}\npress ImageSearch callImagesFromWWW\nframe 2\ntree ImagesContent\n";
 		string output = Play(string.Format(search, "amphora", "europeanaSearch") + "tree SearchSlider\n");
+		Assert.Contains("RectTransform size 0x260", output);
 		Assert.Contains("painting_0 pos (0.0, 0.0, 0.0)", output);
 		Assert.Contains("texture e1.png 20x10", output);
 		Assert.Contains("painting_1 pos (0.0, -130.0, 0.0)", output);
@@ -74,7 +78,7 @@ public class EditTests
 	public void PickingAResultFillsLinkAndDescription()
 	{
 		string output = Play("frame\ntype SearchField amphora\npress ImageSearch callImagesFromWWW\nframe 2\npress painting_1 getThisImge\ntree LinkField\ntree DescField\n");
-		Assert.Contains($"InputField \"http://{Service}services/proxy.php?url=http://{Service}images/e2.png\"", output);
+		Assert.Contains($"InputField \"http://{Service}services/proxy.php?url={System.Uri.EscapeDataString($"http://{Service}images/e2.png")}\"", output);
 		Assert.Contains("InputField \"Amphora with lions\"", output);
 	}
 
@@ -88,7 +92,7 @@ public class EditTests
 		Assert.Equal("DynamicObj", painting.tag);
 		Assert.Equal(315f, painting.eulerAngles.y, 2);
 		Assert.Equal("e2.png", painting.GetComponent<Renderer>().material.mainTexture.name);
-		Assert.Equal(new[] { "painting0Obj_0", "c1", "null", "painting", "null", $"http://{Service}services/proxy.php?url=http://{Service}images/e2.png",
+		Assert.Equal(new[] { "painting0Obj_0", "c1", "null", "painting", "null", $"http://{Service}services/proxy.php?url={System.Uri.EscapeDataString($"http://{Service}images/e2.png")}",
 			Xyz(painting.localPosition), Xyz(painting.localScale), "Amphora with lions", Xyz(painting.eulerAngles), "ok" }, Row(0));
 		Assert.False(GeneralFunctions.makeNewPainting);
 		Assert.Equal(1, GeneralFunctions.paintingCounter);
@@ -99,10 +103,11 @@ public class EditTests
 	{
 		string output = Play(EditingC1 + "key Escape\npress ObjectManager MoveObjects\nmouse painting_1\ndown\ndrag 5 0 10\nup\ntree painting_1\n"
 			+ "press ObjectManager ScaleObjects\nmouse painting_1\ndown\nframe 9\nup\ntree painting_1\n"
-			+ "press ObjectManager DeleteObject\nmouse painting_1\ndown\nup\n");
+			+ "press ObjectManager DeleteObject\nmouse painting_1\ndown\nframe\nup\n");
 		Assert.Contains("painting_1 tag DynamicObj pos (-5.0, 2.5, 9.9)", output);
 		Assert.Contains("painting_1 tag DynamicObj pos (-5.0, 2.5, 9.9) rot (0.0, 0.0, 0.0) scale (1.3, 1.0, 0.1)", output);
 		Assert.Null(GameObject.Find("painting_1"));
+		Assert.DoesNotContain("MissingReferenceException", output);
 		Assert.Equal("deleted", GeneralFunctions.objects[1, 10]);
 	}
 
@@ -110,15 +115,17 @@ public class EditTests
 	public void WallsAndColumnsAreCreatedInFrontAndDragged()
 	{
 		Play(LoadedC1 + "key Escape\npress StaticManager createStaticKionas\npress StaticManager createStaticWall WallA\n");
-		Assert.Equal(new[] { "kionas0StaticObj_0", "c1", "null", "kionas", "null", "null", "0.0, 1.8, 5.0", "0.5, 3.0, 0.5", "null", "0.0, 0.0, 0.0", "ok" }, Row(0));
-		Assert.Equal(new[] { "wall1StaticObj_1", "c1", "null", "WallA", "null", "null", "0.0, 1.8, 10.0", "4.0, 3.0, 0.2", "null", "0.0, 0.0, 0.0", "ok" }, Row(1));
+		Assert.Equal(new[] { "kionas0StaticObj_0", "c1", "null", "kionas", "null", "null", "0, 1.8, 5", "0.5, 3, 0.5", "null", "0, 0, 0", "ok" }, Row(0));
+		Assert.Equal(new[] { "wall1StaticObj_1", "c1", "null", "WallA", "null", "null", "0, 1.8, 10", "4, 3, 0.2", "null", "0, 0, 0", "ok" }, Row(1));
 
 		string output = Play(LoadedC1 + "key Escape\npress StaticManager createStaticKionas\npress StaticManager createWallObjectNow true\n"
 			+ "press StaticManager MoveStaticObjects\nmouse kionas0StaticObj_0\ndown\ndrag 0 5 10\nup\ntree kionas0StaticObj_0\n"
 			+ "press StaticManager RotateStaticObject\nmouse kionas0StaticObj_0\ndown\ndrag 3 0\nup\ntree kionas0StaticObj_0\n"
+			+ "press StaticManager ScaleStaticObjects\nmouse kionas0StaticObj_0\ndown\nframe\nup\ntree kionas0StaticObj_0\n"
 			+ "press StaticManager DeleteStaticObject\ndown\nup\n");
 		Assert.Contains("kionas0StaticObj_0 tag DynamicWalls pos (0.0, 6.8, 5.0) rot (0.0, 30.0, 0.0)", output);
-		Assert.Contains("kionas0StaticObj_0 tag DynamicWalls pos (0.0, 6.8, 5.0)", output);
+		// Scaling grows the column by a hundredth a frame, for the two frames that the button is down.
+		Assert.Contains("kionas0StaticObj_0 tag DynamicWalls pos (0.0, 6.8, 5.0) rot (0.0, 30.0, 0.0) scale (0.5, 3.1, 0.5)", output);
 		Assert.Null(GameObject.Find("kionas0StaticObj_0"));
 		Assert.Equal("deleted", GeneralFunctions.objects[0, 10]);
 	}
@@ -133,11 +140,13 @@ public class EditTests
 		Assert.Equal("c1", model.parent.name);
 		Assert.Equal(8, model.GetComponent<MeshFilter>().mesh.vertices.Length);
 		Assert.Equal(new[] { "3D0Obj_0", "c1", $"http://{Service}models/cube.obj", "3DObject", "null", "null",
-			Xyz(model.localPosition), "1.0, 1.0, 1.0", "Cube", "0.0, 10.0, 0.0", "ok" }, Row(0));
+			Xyz(model.localPosition), "1, 1, 1", "Cube", "0, 10, 0", "ok" }, Row(0));
 		float y = model.localPosition.y;
 
-		Play(create.Replace("{0}", "cube.obj") + "press ModelLoader Move3DObjects\nmouse 3D0Obj_0\ndown\ndrag 0 5 10\nup\n");
+		Play(create.Replace("{0}", "cube.obj") + "press ModelLoader Move3DObjects\nmouse 3D0Obj_0\ndown\ndrag 0 5 10\nup\n"
+			+ "press ModelLoader Scale3DcObjects\nmouse 3D0Obj_0\ndown\nframe\nup\n");
 		Assert.Equal(y + 5, GameObject.Find("3D0Obj_0").transform.localPosition.y, 3);
+		Assert.Equal(1.01f * 1.01f, GameObject.Find("3D0Obj_0").transform.localScale.x, 3);
 
 		string output = Play(create.Replace("{0}", "none.obj"));
 
@@ -153,7 +162,7 @@ public class EditTests
 		Assert.Contains("Text \"Amphora of the Geometric period\"", output);
 		Assert.Contains($"InputField \"http://{Service}images/p1.png\"", output);
 		Assert.Equal("Restored amphora", GeneralFunctions.objects[1, 8]);
-		Assert.Equal("0.0, 2.5, 9.9", GeneralFunctions.objects[1, 6]);
+		Assert.Equal("0, 2.5, 9.85", GeneralFunctions.objects[1, 6]);
 
 		output = Play(LoadedC1 + "click model_3\nmouse MenuBackdrop\npress UIManager clearLinkData\ntree ObjUrlField\n"
 			+ "mouse model_3\npress UIManager clearDescData\ntree ObjUrlField\ntype ObjDescField Late\nframe\n");
@@ -163,6 +172,11 @@ public class EditTests
 
 		Play(LoadedC1 + "click painting_1\nwait 32\ntype DescField Too late\nframe\n");
 		Assert.Equal("Amphora of the Geometric period", GeneralFunctions.objects[1, 8]);
+
+		// model_9 of c3 has no row 9: the fields are emptied, not left with model_3's text.
+		Play(LoadedC1 + "click model_3\nmouse MenuBackdrop\npress user2 loadAuthorExhibitions\nframe\npress c3 loadExhibitionDescription\n"
+			+ "press c3 loadTheFinalExhibition\nframe 3\nclick model_9\nframe\n");
+		Assert.Equal(new[] { "", "" }, new[] { GeneralFunctions.objects[9, 2], GeneralFunctions.objects[9, 8] });
 	}
 
 	[Fact]
@@ -194,5 +208,7 @@ public class EditTests
 		Assert.Null(GameObject.Find("Sunny"));
 		Assert.Null(GameObject.Find("Rain"));
 		Assert.NotNull(GameObject.Find("Snow"));
+		// Held keys toggle the menu once.
+		Assert.Contains("WeatherOptionMenu pos", Play("frame\nhold LeftControl\nhold O\nframe 2\nrelease O\nrelease LeftControl\ntree WeatherOptionMenu\n"));
 	}
 }

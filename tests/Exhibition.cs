@@ -19,9 +19,9 @@ static class Exhibition
 	public const string EditingC1 = "frame\npress Collection loadMyExhibitionsForEditiong\nframe\npress c1 loadExhibitionDescription\n"
 		+ "press c1 loadTheFinalExhibition\nsend c1 editMode\nframe 3\n";
 
-	public static string Play(string commands, string page = Program.DefaultPage, string domain = null)
+	public static string Play(string commands, string page = Program.DefaultPage, string domain = null, CultureInfo culture = null)
 	{
-		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+		CultureInfo.CurrentCulture = culture ?? CultureInfo.InvariantCulture;
 		typeof(GeneralFunctions).TypeInitializer.Invoke(null, null);
 		StringWriter log = new StringWriter();
 		Engine.Log = log;
@@ -45,5 +45,14 @@ static class Exhibition
 		return row;
 	}
 
-	public static string Xyz(Vector3 v) => v.ToString().Replace("(", "").Replace(")", "");
+	public static string Xyz(Vector3 v) => GeneralFunctions.vectorToString(v).Replace("(", "").Replace(")", "");
+
+	// A device whose numbers take a decimal comma and a dot between thousands.
+	public static CultureInfo CommaCulture()
+	{
+		CultureInfo culture = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+		culture.NumberFormat.NumberDecimalSeparator = ",";
+		culture.NumberFormat.NumberGroupSeparator = ".";
+		return culture;
+	}
 }

@@ -22,13 +22,13 @@ public class RuleTests
 	public void InterfaceHelpers()
 	{
 		string output = Play("frame\npress UIManager callImageLoader\nwait 1\ntree RefreshButton\nwait 1\npress UIManager stopBlinkingRefreshBtn\nwait 1\ntree RefreshButton\n"
-			+ "clipboard images/x.png\npress UIManager pasteLinkData\npress UIManager pasteDescData\ntree LinkField\ntree DescField\n"
+			+ "clipboard http://img.example/show.php?id=5&size=large\npress UIManager pasteLinkData\npress UIManager pasteDescData\ntree LinkField\ntree DescField\n"
 			+ "press UIManager buttonCollorsManager MoveBtn\ntree ObjectManagerPanel\n"
 			+ "press UIManager sms4moveAction\ntree SmsText\npress UserCheck setSMS2user\npress UIManager sms4moveAction\ntree SmsText\n");
 		Assert.Contains("ExternalCall OpenUploader(user1)", output);
 		Assert.Equal(new[] { "refresh", "refreshLit" }, output.Split('\n').Where(l => l.Contains(" sprite ")).Select(l => l.Trim().Split(' ').Last()));
-		Assert.Contains($"InputField \"http://{Service}services/proxy.php?url=images/x.png\"", output);
-		Assert.Contains("InputField \"images/x.png\"", output);
+		Assert.Contains($"InputField \"http://{Service}services/proxy.php?url=http%3A%2F%2Fimg.example%2Fshow.php%3Fid%3D5%26size%3Dlarge\"", output);
+		Assert.Contains("InputField \"http://img.example/show.php?id=5&size=large\"", output);
 		Assert.Contains("MoveBtn pos (0.0, 0.0, 0.0) rot (0.0, 0.0, 0.0) scale (1.0, 1.0, 1.0)\n    - Image color RGBA(1.000, 0.600, 0.000, 1.000)", output.Replace("\r", ""));
 		Assert.Contains("DeleteBtn pos (0.0, 0.0, 0.0) rot (0.0, 0.0, 0.0) scale (1.0, 1.0, 1.0)\n    - Image color RGBA(1.000, 1.000, 1.000, 1.000)", output.Replace("\r", ""));
 		Assert.Contains("Text \"When you -Move- a painting", output);
@@ -41,8 +41,10 @@ public class RuleTests
 	[Fact]
 	public void UsernameIsTakenFromThePageUrl()
 	{
-		string output = Play("frame\ntree UsernameText\n", "http://localhost/index.php?id=2&username=user2");
+		string output = Play("frame 3\ntree UsernameText\n", "http://localhost/index.php?id=2&username=user2");
 		Assert.Contains("Text \"user2\"", output);
+		// Only the page's user is answered: the check that Start made for its own user is dropped.
+		Assert.Single(output.Split('\n'), l => l.StartsWith("---->8"));
 		Assert.Equal("user2", GeneralFunctions.username);
 		// No username in the page: the name "theuser" is asked for and the one from Start stays.
 		output = Play("frame\ntree UsernameText\n", "http://localhost/index.php?id=2");

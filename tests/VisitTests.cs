@@ -68,6 +68,7 @@ public class VisitTests
 		Assert.Contains("Floor1Sign pos", output);
 		Assert.Contains("Floor2Sign pos", output);
 		Assert.Contains("Floor3Sign [inactive]", output);
+		Assert.Contains("wallC_5 tag DynamicWalls pos (4.5, 2.5, 11.0) rot (0.0, 315.0, 0.0)", Play(LoadedC1 + "tree wallC_5\n", culture: CommaCulture()));
 
 		output = Play(LoadedC1 + "press c2 loadExhibitionDescription\npress c2 loadTheFinalExhibition\nframe 3\ntree FloorSigns\n");
 		Assert.Null(GameObject.Find("wallC_5"));
@@ -132,5 +133,6 @@ public class VisitTests
 	{
 		string output = Play("frame\ntype ExhNameField abc\nkey Tab\ntree EventSystem\n");
 		Assert.Contains("EventSystem selected ExhDescField", output);
+		Assert.DoesNotContain("Exception", Play("frame\nkey Tab\n"));
 	}
 }

@@ -3,6 +3,7 @@ using System.Collections;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using System;
+using System.Globalization;
 
 namespace Synthesis.GetData
 {
@@ -277,26 +278,26 @@ namespace Synthesis.GetData
                 theObject.name = theLine[1];
                 string[] parseTheData1 = theLine[6].Split(',');
                
-                // float.Parse follows the current culture. A comma inside a number would also
-                // break the "x,y,z" split.
+                // The numbers have a dot for the decimals on every device, so they are read in the
+                // invariant culture.
                 theObject.transform.localPosition = new Vector3(
-                    float.Parse(parseTheData1[0]),
-                    float.Parse(parseTheData1[1]),
-                    float.Parse(parseTheData1[2])
+                    float.Parse(parseTheData1[0], CultureInfo.InvariantCulture),
+                    float.Parse(parseTheData1[1], CultureInfo.InvariantCulture),
+                    float.Parse(parseTheData1[2], CultureInfo.InvariantCulture)
                  );
 
                 string[] parseTheData2 = theLine[7].Split(',');
                 theObject.transform.localScale = new Vector3(
-                    float.Parse(parseTheData2[0]),
-                    float.Parse(parseTheData2[1]),
-                    float.Parse(parseTheData2[2])
+                    float.Parse(parseTheData2[0], CultureInfo.InvariantCulture),
+                    float.Parse(parseTheData2[1], CultureInfo.InvariantCulture),
+                    float.Parse(parseTheData2[2], CultureInfo.InvariantCulture)
                     );
 
                 string[] parseTheData3 = theLine[9].Split(',');
                 theObject.transform.eulerAngles = new Vector3(
-                    float.Parse(parseTheData3[0]),
-                    float.Parse(parseTheData3[1]),
-                    float.Parse(parseTheData3[2])
+                    float.Parse(parseTheData3[0], CultureInfo.InvariantCulture),
+                    float.Parse(parseTheData3[1], CultureInfo.InvariantCulture),
+                    float.Parse(parseTheData3[2], CultureInfo.InvariantCulture)
                     );
 
                 // Parenting comes after the pose is set. The Transform.parent setter keeps the
@@ -352,13 +353,17 @@ namespace Synthesis.GetData
 
         IEnumerator SetTheTexture(GameObject objt,string a)
         {
-            // Images go through the service proxy. The source URL is appended as it is.
-            a = "http://" + GeneralFunctions.domainName + "services/proxy.php?url=" + a;
+            // Images go through the service proxy. The source URL is escaped, so that its own query
+            // string stays in the proxy's url parameter.
+            a = "http://" + GeneralFunctions.domainName + "services/proxy.php?url=" + System.Uri.EscapeDataString(a);
 
             WWW www = new WWW(a);
             yield return www;
            
-            objt.GetComponent<Renderer>().material.mainTexture = www.texture;
+            if (string.IsNullOrEmpty(www.error))
+                objt.GetComponent<Renderer>().material.mainTexture = www.texture;
+            else
+                print("error: " + www.error + " " + a);
         }
 
         public void loadMyExhibitionsForEditiong()
