@@ -19,20 +19,20 @@ public class getImagesFromWWW : MonoBehaviour {
     public Toggle europeanaToggle;
 
     public InputField uploadedCollectionName;
-    string GetNameUrl;
-    string GetNameUrl2;
-    string GetNameUrl3;
-    string GetNameUrl4;
+    string europeanaUrl;
+    string googleUrl;
+    string synthesisUrl;
+    string uploadedUrl;
     int countLoadedImages;
     bool google;
     bool synthesis;
 
     void Awake()
     {
-        GetNameUrl = "http://" + GeneralFunctions.domainName + "services/imageCallEuropeana.php";
-        GetNameUrl2 = "http://" + GeneralFunctions.domainName + "services/imageCallGoogle.php";
-        GetNameUrl3 = "http://" + GeneralFunctions.domainName + "services/imageCallSynthesis.php";
-        GetNameUrl4 = "http://" + GeneralFunctions.domainName + "services/imageCallUploaded.php";
+        europeanaUrl = "http://" + GeneralFunctions.domainName + "services/imageCallEuropeana.php";
+        googleUrl = "http://" + GeneralFunctions.domainName + "services/imageCallGoogle.php";
+        synthesisUrl = "http://" + GeneralFunctions.domainName + "services/imageCallSynthesis.php";
+        uploadedUrl = "http://" + GeneralFunctions.domainName + "services/imageCallUploaded.php";
     }
 
     public void googleSearch()
@@ -79,7 +79,7 @@ public class getImagesFromWWW : MonoBehaviour {
         WWWForm form = new WWWForm();
         form.AddField("word", searchWord);
 
-        WWW www = new WWW(GetNameUrl3, form);
+        WWW www = new WWW(synthesisUrl, form);
         yield return www;
 
         if (www.text == string.Empty) { /*error*/ }
@@ -94,9 +94,9 @@ public class getImagesFromWWW : MonoBehaviour {
         WWWForm form = new WWWForm();
         form.AddField("word", searchWord);
 
-        WWW www = new WWW(GetNameUrl2, form);
+        WWW www = new WWW(googleUrl, form);
         yield return www;
-        print("Data-> " + www.text + ", Error|-> " + www.error + ", Link-->" + GetNameUrl2);
+        print("Data-> " + www.text + ", Error|-> " + www.error + ", Link-->" + googleUrl);
 
         if (www.text == string.Empty) { /*error*/ }
         else
@@ -113,7 +113,7 @@ public class getImagesFromWWW : MonoBehaviour {
         print("a1");
         form.AddField("word", searchWord);
         print("a2");
-        WWW www = new WWW(GetNameUrl, form);
+        WWW www = new WWW(europeanaUrl, form);
 
         yield return www;
         print("a3");
@@ -134,7 +134,7 @@ public class getImagesFromWWW : MonoBehaviour {
         WWWForm form = new WWWForm();
         form.AddField("word", searchWord);
         form.AddField("list", "false");
-        WWW www = new WWW(GetNameUrl4, form);
+        WWW www = new WWW(uploadedUrl, form);
 
         yield return www;
 
