@@ -91,9 +91,9 @@ namespace Synthesis.GetData
         /// trailing '#' is expected. Each record needs at least four fields. The panel height
         /// counts every piece: "a#b#c#" gives 4 pieces, so 140.
         /// </summary>
-        void getAuthorsList(string data1)
+        void getAuthorsList(string data)
         {
-            string[] lines = data1.Split('#');
+            string[] lines = data.Split('#');
             float y1 = 0;
             authorsRecTransforml.sizeDelta = new Vector2(authorsRecTransforml.rect.width, (lines.Length * 35));
 
@@ -120,18 +120,18 @@ namespace Synthesis.GetData
             }
         }
 
-        public void getTheExhibition(string exhName)
+        public void getTheExhibition(string username)
         {
-            StartCoroutine(GetExhibition(exhName));
+            StartCoroutine(GetExhibition(username));
         }
 
-        IEnumerator GetExhibition(string ExhNameIs)
+        IEnumerator GetExhibition(string username)
         {
             theExhibitionData = string.Empty;
 
             WWWForm form = new WWWForm();
             form.AddField("cmd", "2");
-            form.AddField("username", ExhNameIs);
+            form.AddField("username", username);
 
             WWW www = new WWW(GetCollectionUrl, form);
 
@@ -149,9 +149,9 @@ namespace Synthesis.GetData
             }
         }
 
-        void getExhibitionList(string data1)
+        void getExhibitionList(string data)
         {
-            string[] lines = data1.Split('#');
+            string[] lines = data.Split('#');
             
             exhibitionRecTransforml.sizeDelta = new Vector2(exhibitionRecTransforml.rect.width, (lines.Length * 35));
             for (int childCount = parent2.childCount, i = 0; childCount > i; i++)
@@ -226,27 +226,20 @@ namespace Synthesis.GetData
         /// and 6, 7 and 9 are "x,y,z" position, scale and euler angles. Fields 0, 4 and 8 are only
         /// stored. The type must be one of the six names handled below, or theObject stays null.
         /// </summary>
-        void createExhibition(string data3, GameObject exhiibitionIDis)
+        void createExhibition(string data, GameObject loadedExh)
         {
 
 
-            GeneralFunctions.exhibitionId = exhiibitionIDis.name;
+            GeneralFunctions.exhibitionId = loadedExh.name;
             // The slider range is the record count without the piece after the trailing '#'.
-            dataLodingSlider.maxValue = data3.Split('#').Length - 1;
-            string[] lines = data3.Split('#');
-            string st=string.Empty;
+            dataLodingSlider.maxValue = data.Split('#').Length - 1;
+            string[] lines = data.Split('#');
 
             for (int i = 0; i < lines.Length-1; i++)
             {
                
                 
-                st = string.Empty;
                 string[] theLine = lines[i].Split('\t');
-
-                for (int j = 0; j < theLine.Length; j++)
-                {
-                    st = st + theLine[j] + " |--| ";
-                }
 
 
                 print("ww->" + theLine[3]);
@@ -276,33 +269,33 @@ namespace Synthesis.GetData
                 }
 
                 theObject.name = theLine[1];
-                string[] parseTheData1 = theLine[6].Split(',');
+                string[] positionParts = theLine[6].Split(',');
                
                 // The numbers have a dot for the decimals on every device, so they are read in the
                 // invariant culture.
                 theObject.transform.localPosition = new Vector3(
-                    float.Parse(parseTheData1[0], CultureInfo.InvariantCulture),
-                    float.Parse(parseTheData1[1], CultureInfo.InvariantCulture),
-                    float.Parse(parseTheData1[2], CultureInfo.InvariantCulture)
+                    float.Parse(positionParts[0], CultureInfo.InvariantCulture),
+                    float.Parse(positionParts[1], CultureInfo.InvariantCulture),
+                    float.Parse(positionParts[2], CultureInfo.InvariantCulture)
                  );
 
-                string[] parseTheData2 = theLine[7].Split(',');
+                string[] scaleParts = theLine[7].Split(',');
                 theObject.transform.localScale = new Vector3(
-                    float.Parse(parseTheData2[0], CultureInfo.InvariantCulture),
-                    float.Parse(parseTheData2[1], CultureInfo.InvariantCulture),
-                    float.Parse(parseTheData2[2], CultureInfo.InvariantCulture)
+                    float.Parse(scaleParts[0], CultureInfo.InvariantCulture),
+                    float.Parse(scaleParts[1], CultureInfo.InvariantCulture),
+                    float.Parse(scaleParts[2], CultureInfo.InvariantCulture)
                     );
 
-                string[] parseTheData3 = theLine[9].Split(',');
+                string[] rotationParts = theLine[9].Split(',');
                 theObject.transform.eulerAngles = new Vector3(
-                    float.Parse(parseTheData3[0], CultureInfo.InvariantCulture),
-                    float.Parse(parseTheData3[1], CultureInfo.InvariantCulture),
-                    float.Parse(parseTheData3[2], CultureInfo.InvariantCulture)
+                    float.Parse(rotationParts[0], CultureInfo.InvariantCulture),
+                    float.Parse(rotationParts[1], CultureInfo.InvariantCulture),
+                    float.Parse(rotationParts[2], CultureInfo.InvariantCulture)
                     );
 
                 // Parenting comes after the pose is set. The Transform.parent setter keeps the
                 // world pose, so the local values above act as world values.
-                theObject.transform.parent = exhiibitionIDis.transform;
+                theObject.transform.parent = loadedExh.transform;
                 enableFloorSign(theObject.transform.position.y);
 
                 //save the loaded objects to the internal array
@@ -351,19 +344,19 @@ namespace Synthesis.GetData
             StartCoroutine(SetTheTexture(theObject, texture));
         }
 
-        IEnumerator SetTheTexture(GameObject objt,string a)
+        IEnumerator SetTheTexture(GameObject objt,string url)
         {
             // Images go through the service proxy. The source URL is escaped, so that its own query
             // string stays in the proxy's url parameter.
-            a = "http://" + GeneralFunctions.domainName + "services/proxy.php?url=" + System.Uri.EscapeDataString(a);
+            url = "http://" + GeneralFunctions.domainName + "services/proxy.php?url=" + System.Uri.EscapeDataString(url);
 
-            WWW www = new WWW(a);
+            WWW www = new WWW(url);
             yield return www;
            
             if (string.IsNullOrEmpty(www.error))
                 objt.GetComponent<Renderer>().material.mainTexture = www.texture;
             else
-                print("error: " + www.error + " " + a);
+                print("error: " + www.error + " " + url);
         }
 
         public void loadMyExhibitionsForEditiong()
@@ -373,11 +366,11 @@ namespace Synthesis.GetData
         }
 
         /// <summary>
-        /// Turns on the sign of each floor whose open range strictly contains a. For example 6.2
+        /// Turns on the sign of each floor whose open range strictly contains height. For example 6.2
         /// turns on index 1, while 4.7 falls in a gap and turns on nothing. Signs are never turned
         /// off here.
         /// </summary>
-        void enableFloorSign(float a)
+        void enableFloorSign(float height)
         {
             // floorNumber needs at least five entries.
             float[] floorStart = {1.3f,5.0f,10.0f,14.3f,18.8f};
@@ -385,7 +378,7 @@ namespace Synthesis.GetData
 
             for (int i = 0; i < floorStart.Length; i++)
             {
-                if(floorStart[i] < a && a < floorEnd[i])
+                if(floorStart[i] < height && height < floorEnd[i])
                 {
                     floorNumber[i].SetActive(true);
                 }
