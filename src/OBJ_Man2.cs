@@ -8,9 +8,6 @@ public class OBJ_Man2 : MonoBehaviour
     bool clickedObject;
 
     // highlighting shenanigans
-    float red;
-    float blue;
-    float green;
     Color originalColor;
     float blueMultiply = 3.5f;
     float redGreenMultiply = .5f;
@@ -72,11 +69,7 @@ public class OBJ_Man2 : MonoBehaviour
     {
         // The highlight halves red and green and boosts blue. For example, (0.4, 0.4, 0.2) becomes
         // (0.2, 0.2, 0.7).
-        red = (float)originalColor.r * (float)redGreenMultiply;
-        blue = (float)originalColor.b * (float)blueMultiply;
-        green = (float)originalColor.g * (float)redGreenMultiply;
-
-        target.GetComponent<Renderer>().material.color = new Color(red, green, blue);
+        target.GetComponent<Renderer>().material.color = new Color(originalColor.r * redGreenMultiply, originalColor.g * redGreenMultiply, originalColor.b * blueMultiply);
     }
 
     void RemoveHighlight()
