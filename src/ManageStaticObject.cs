@@ -220,8 +220,8 @@ public class ManageStaticObject : MonoBehaviour {
 
 
 
-	public void createWallObjectNow(bool a){
-		createWallObjectActive = a;
+	public void createWallObjectNow(bool active){
+		createWallObjectActive = active;
 	}
 
 

@@ -184,20 +184,20 @@ public class UpdateObjectData : MonoBehaviour
     }
 
 
-    void paintingDataLoad2UI(int a)
+    void paintingDataLoad2UI(int id)
     {
-        paintingLink.text = GeneralFunctions.objects[a, 5];
-        paintingDesc.text = GeneralFunctions.objects[a, 8];
+        paintingLink.text = GeneralFunctions.objects[id, 5];
+        paintingDesc.text = GeneralFunctions.objects[id, 8];
     }
 
-    void _3DDataLoad2UI(int a)
+    void _3DDataLoad2UI(int id)
     {
         // When the link column is null, both 3D fields are emptied, so that the previous object's
         // text is not written to this object's row.
-        if (GeneralFunctions.objects[a, 2] != null)
+        if (GeneralFunctions.objects[id, 2] != null)
         {
-            _3DLink.text = GeneralFunctions.objects[a, 2];
-            _3DDesc.text = GeneralFunctions.objects[a, 8];
+            _3DLink.text = GeneralFunctions.objects[id, 2];
+            _3DDesc.text = GeneralFunctions.objects[id, 8];
         }
         else
         {
@@ -226,22 +226,22 @@ public class UpdateObjectData : MonoBehaviour
         GeneralFunctions.objects[theID, 9] = newRotation;  // rotation
     }
 
-    void activeInfoMenu(int a)
+    void activeInfoMenu(int id)
     {
         // Only called for paintings and 3D objects. Wall clicks do not change the info box.
         infoMenu.SetActive(true);
         // show the menu box with description
-        infoMenuText.text = GeneralFunctions.objects[a, 8];
+        infoMenuText.text = GeneralFunctions.objects[id, 8];
     }
 
-    void menuOpen(GameObject x)
+    void menuOpen(GameObject menu)
     {
-        // Hides all three menus before showing x, so only one is ever visible. x must be one of
-        // these three.
+        // Hides all three menus before showing the given one, so only one is ever visible. It must be
+        // one of these three.
         paintingMenu.SetActive(false);
         _3DObjectsMenu.SetActive(false);
         wallsMenu.SetActive(false);
-        x.SetActive(true);
+        menu.SetActive(true);
         
     }
 }

@@ -57,10 +57,10 @@ public class getImagesFromWWW : MonoBehaviour {
         google = false;
     }
 
-    public void callUploadedImages(GameObject a)
+    public void callUploadedImages(GameObject collection)
     {
         // The collection path is "username/objectname", taken from the clicked object's name.
-        string st = GeneralFunctions.username + "/" + a.name;
+        string st = GeneralFunctions.username + "/" + collection.name;
         print("the path is= " + st);
         StartCoroutine(getImagesFromUploadedData(st));
     }
@@ -149,10 +149,10 @@ public class getImagesFromWWW : MonoBehaviour {
     /// Results are split into lines by '\n' and fields by tab. Field 1 is the description and field
     /// 2 is the image URL. The last piece, after the final newline, is skipped.
     /// </summary>
-    void addImages(string data1)
+    void addImages(string data)
     {
         loadSlider.value = 0;
-        string[] lines = data1.Split('\n');
+        string[] lines = data.Split('\n');
         
         loadSlider.maxValue = lines.Length;
         int childcount = parent.childCount;
@@ -183,8 +183,8 @@ public class getImagesFromWWW : MonoBehaviour {
         if (string.IsNullOrEmpty(www.error))
         {
             GameObject c = Instantiate(imagePrefab);
-            RawImage a = (RawImage)c.GetComponent(typeof(RawImage));
-            a.texture = www.texture;
+            RawImage image = (RawImage)c.GetComponent(typeof(RawImage));
+            image.texture = www.texture;
 
 
             // Rows are 130 apart, and the content height covers every row placed so far: the third

@@ -211,8 +211,8 @@ public class loadExternalObj : MonoBehaviour
         liveObjects++;
         yield return gm;
 
-        GameObject theexhibition2delete = GameObject.Find(GeneralFunctions.exhibitionLoaded);
-        gm.transform.parent = theexhibition2delete.transform;
+        GameObject exhibitionParent = GameObject.Find(GeneralFunctions.exhibitionLoaded);
+        gm.transform.parent = exhibitionParent.transform;
 
         save3DObject(gm.name, objUrlInputField.text, objDescInputField.text);
     }
@@ -302,9 +302,9 @@ public class loadExternalObj : MonoBehaviour
         move = false;
     }
 
-    public void create3DObjectNow(bool a)
+    public void create3DObjectNow(bool active)
     {
-        create3DObjectActive = a;
+        create3DObjectActive = active;
     }
 
 }
