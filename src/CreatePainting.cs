@@ -8,11 +8,11 @@ public class CreatePainting : MonoBehaviour {
 	public GameObject manager;
 	public int count;	//painting counter, also advanced by getCollection for each object loaded in edit mode
 
-	OBJ_Man1 read;
+	OBJ_Man1 objMan1;
 
 	private void Start ()
 	{
-		read = (OBJ_Man1)manager.GetComponent (typeof(OBJ_Man1)); //the link and description fields and the table
+		objMan1 = (OBJ_Man1)manager.GetComponent (typeof(OBJ_Man1)); //the link and description fields and the table
 	}
 
 	private void Update ()
@@ -26,7 +26,7 @@ public class CreatePainting : MonoBehaviour {
 				painting.tag = "DynamicObj";
 				painting.name = "painting" + count + "Obj_" + GeneralFunctions.paintingCounter;
 				painting.transform.parent = GameObject.Find (GeneralFunctions.exhibitionLoaded).transform;
-				StartCoroutine (loadTexture (painting, read.texturePath.text));
+				StartCoroutine (loadTexture (painting, objMan1.texturePath.text));
 				savePainting (painting);
 				count++;
 				GeneralFunctions.makeNewPainting = false;
@@ -57,14 +57,14 @@ public class CreatePainting : MonoBehaviour {
 		GeneralFunctions.theObject [2] = "null";
 		GeneralFunctions.theObject [3] = "painting";
 		GeneralFunctions.theObject [4] = "null";
-		GeneralFunctions.theObject [5] = read.texturePath.text;
+		GeneralFunctions.theObject [5] = objMan1.texturePath.text;
 		GeneralFunctions.theObject [6] = xyz (painting.transform.localPosition);
 		GeneralFunctions.theObject [7] = xyz (painting.transform.localScale);
-		GeneralFunctions.theObject [8] = read.desc.text;
+		GeneralFunctions.theObject [8] = objMan1.desc.text;
 		GeneralFunctions.theObject [9] = xyz (painting.transform.eulerAngles);
 		GeneralFunctions.theObject [10] = "ok";
 
-		read.storeObj2Table (GeneralFunctions.paintingCounter, GeneralFunctions.theObject);
+		objMan1.storeObj2Table (GeneralFunctions.paintingCounter, GeneralFunctions.theObject);
 		GeneralFunctions.paintingCounter++;
 	}
 }

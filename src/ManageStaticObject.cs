@@ -9,7 +9,7 @@ public class ManageStaticObject : MonoBehaviour {
 	private GameObject target;
 	private bool _mouseState;
 
-	OBJ_Man1 read;
+	OBJ_Man1 objMan1;
 	public GameObject manager;
 
 	int DistanceToCamera = 5;
@@ -20,7 +20,7 @@ public class ManageStaticObject : MonoBehaviour {
 
 	private void Start ()
 	{
-		read = (OBJ_Man1)manager.GetComponent (typeof(OBJ_Man1)); //we need this to access the object.cs properties
+		objMan1 = (OBJ_Man1)manager.GetComponent (typeof(OBJ_Man1)); //we need this to access the object.cs properties
 		objCamera = GameObject.FindWithTag ("MainCamera");	//set objCamera to equal the main camera object
 	}
 
@@ -175,7 +175,7 @@ public class ManageStaticObject : MonoBehaviour {
 		GeneralFunctions.theObject[10] = "ok";
 
 
-		read.storeObj2Table(GeneralFunctions.paintingCounter,GeneralFunctions.theObject);
+		objMan1.storeObj2Table(GeneralFunctions.paintingCounter,GeneralFunctions.theObject);
 
 		GeneralFunctions.paintingCounter=GeneralFunctions.paintingCounter+1;	
 	}

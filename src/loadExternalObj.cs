@@ -13,7 +13,7 @@ public class loadExternalObj : MonoBehaviour
     int liveObjects = 0;
     public InputField objUrlInputField;
     public InputField objDescInputField;
-    OBJ_Man1 read;
+    OBJ_Man1 objMan1;
     public GameObject manager;
     bool _mouseState;
     public Vector3 screenSpace;
@@ -25,7 +25,7 @@ public class loadExternalObj : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        read = (OBJ_Man1)manager.GetComponent(typeof(OBJ_Man1));
+        objMan1 = (OBJ_Man1)manager.GetComponent(typeof(OBJ_Man1));
         objUrlInputField.text = "http://models.example/3d/c1.obj";
     }
 
@@ -258,7 +258,7 @@ public class loadExternalObj : MonoBehaviour
         GeneralFunctions.theObject[9] = therotation; //Rotation
         GeneralFunctions.theObject[10] = "ok";
 
-        read.storeObj2Table(GeneralFunctions.paintingCounter, GeneralFunctions.theObject);
+        objMan1.storeObj2Table(GeneralFunctions.paintingCounter, GeneralFunctions.theObject);
         GeneralFunctions.paintingCounter++;
     }
 
