@@ -13,12 +13,12 @@ public class MouseCursorManager : MonoBehaviour {
 
 	private Ray ray;
 	private RaycastHit hit;
-	string hittedName = "demo";
+	string lastHitTag = "demo";
 
 	void Update(){
 		ray = Camera.main.ScreenPointToRay (Input.mousePosition);
 		if (Physics.Raycast (ray, out hit )) {
-			if (hit.transform.tag != hittedName) {
+			if (hit.transform.tag != lastHitTag) {
 				if (hit.collider.CompareTag ("DynamicWalls"))
 					Cursor.SetCursor (cursorTextureThisGreen, hotSpot, cursorMode);
 				else if (hit.collider.CompareTag ("DynamicImage")) {
@@ -30,7 +30,7 @@ public class MouseCursorManager : MonoBehaviour {
 				} else {
 					Cursor.SetCursor(null, Vector2.zero, cursorMode);
 				}
-				hittedName = hit.transform.tag;
+				lastHitTag = hit.transform.tag;
 			}
 		}
 	}

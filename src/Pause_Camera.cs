@@ -15,8 +15,8 @@ public class Pause_Camera : MonoBehaviour
 		_playerMouseLook = (MouseLook)player.GetComponent (typeof(MouseLook));
 
 
-		GameObject Camera = GameObject.Find ("Main_Camera");
-		_playerCameraMouseLook = (MouseLook)Camera.GetComponent (typeof(MouseLook));
+		GameObject playerCamera = GameObject.Find ("Main_Camera");
+		_playerCameraMouseLook = (MouseLook)playerCamera.GetComponent (typeof(MouseLook));
 
 
 	}
